@@ -1,0 +1,167 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The scripts share static fields, so the tests take turns.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts as a first run would, with nothing saved, and plays through the scenes and commands of example/.
+/// </summary>
+public class GameTests {
+	public GameTests() {
+		Application.Quit();
+		PlayerPrefs.DeleteAll();
+		foreach (var field in typeof(playerTank).Assembly.GetTypes().Where(t => t.IsClass).SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public)))
+			field.SetValue(null, Activator.CreateInstance(field.FieldType));
+	}
+
+	static string Run(params string[] lines) => string.Concat(lines.Select(Program.Run));
+	static GameObject Find(string name) => GameObject.scene.Find(g => g.name == name);
+	static int Saved(string key) => PlayerPrefs.GetInt(key);
+	static void Save(string key, int value) => PlayerPrefs.SetInt(key, value);
+	static playerTank Player => Find("playerTankDown").GetComponent<playerTank>();
+
+	static void ToStore() {
+		Program.Boot();
+		Run("click buttonStartScreenPlay", "wait 0.1");
+	}
+
+	static void ToGame() {
+		ToStore();
+		Run("click buttonPlay", "wait 0.2");
+	}
+
+	[Fact]
+	public void Boot_opens_the_level_screen_on_level_1_titled_select_level() {
+		Program.Boot();
+		var shown = Run("show");
+		Assert.StartsWith("scene: levelScreen\n", shown);
+		Assert.Contains("levelScreenTitle: select level\n", shown);
+		Assert.Contains("levelNumDisplay: 1\n", shown);
+		Assert.Equal(1, Saved("biggestLevel"));
+	}
+
+	[Fact]
+	public void Level_select_picks_from_1_to_the_highest_unlocked() {
+		Save("biggestLevel", 3);
+		Save("bestscore", 12);
+		Program.Boot();
+		var shown = Run("show");
+		Assert.Contains("levelNumDisplay: 3\n", shown);
+		Assert.Contains("bestScoreDisplay: best score:12\n", shown);
+		Assert.DoesNotContain("newRecordDisplay", shown);
+		Run("click buttonLevelRight");
+		Assert.Equal(3, UILevelScreen.levelNum);
+		Run("click buttonLevelLeft", "click buttonLevelLeft", "click buttonLevelLeft");
+		Assert.Equal(1, UILevelScreen.levelNum);
+		Assert.Contains("levelNumDisplay: 1\n", Run("show"));
+	}
+
+	[Fact]
+	public void Play_goes_to_the_store_and_the_music_lives_on() {
+		Program.Boot();
+		var music = GameObject.FindWithTag("music");
+		Run("click buttonStartScreenPlay", "wait 0.1");
+		Assert.Equal("storeScreen", Application.loadedLevelName);
+		Assert.Same(music, GameObject.FindWithTag("music"));
+	}
+
+	[Fact]
+	public void Store_shows_the_turning_aircraft_then_the_upgrades_with_their_stars() {
+		Save("buyedhp", 2);
+		ToStore();
+		var turn = Find("item1Apache").transform.eulerAngles.y;
+		Run("wait 1");
+		Assert.InRange(Find("item1Apache").transform.eulerAngles.y - turn, 29, 31);
+		Assert.True(Find("buttonBuy").active);
+		Assert.False(Find("buttonBuySpeed").active);
+		Run("click buttonItemRight", "click buttonItemRight");
+		Assert.Equal(2, UIStoreScreen.itemNum);
+		Assert.False(Find("item1Apache").active);
+		Assert.False(Find("buttonBuy").active);
+		Assert.True(Find("buttonBuySpeed").active);
+		Assert.True(Find("starHp2").active && Find("starHpOutline3").active && Find("starSpeedOutline1").active);
+		Assert.False(Find("starHp3").active || Find("starSpeed1").active);
+		Run("click buttonItemLeft", "click buttonItemLeft");
+		Assert.Equal(1, UIStoreScreen.itemNum);
+		Assert.True(Find("item1Apache").active);
+		Assert.False(Find("starHp1").active);
+	}
+
+	[Fact]
+	public void Store_buys_the_aircraft_once_and_an_upgrade_level_a_click_while_coins_last() {
+		Save("totalCoins", 1000);
+		ToStore();
+		Run("click buttonBuy", "click buttonBuy");
+		Assert.Equal(1, Saved("buyedapache"));
+		Assert.Equal(600, Saved("totalCoins"));
+		Run("click buttonItemRight", "click buttonBuySpeed");
+		Assert.Equal(1, Saved("buyedspeed"));
+		Run("click buttonBuyHp", "click buttonBuyLaser", "click buttonBuyBullet");
+		Assert.Equal((1, 1, 0, 0), (Saved("buyedhp"), Saved("buyedlaser"), Saved("buyedbullet"), Saved("totalCoins")));
+		Assert.Contains("totalCoins: total coins : 0\n", Run("wait 0.3", "show"));
+	}
+
+	[Fact]
+	public void Store_buys_nothing_past_level_4_or_with_too_few_coins() {
+		Save("totalCoins", 399);
+		Save("buyedspeed", 4);
+		ToStore();
+		Run("click buttonBuy", "click buttonItemRight", "click buttonBuySpeed");
+		Assert.Equal((0, 4, 399), (Saved("buyedapache"), Saved("buyedspeed"), Saved("totalCoins")));
+		Assert.True(Find("starSpeed4").active);
+	}
+
+	[Fact]
+	public void Store_play_ends_the_music_and_passes_through_menuToGame_to_the_game() {
+		ToStore();
+		Run("click buttonPlay");
+		Assert.Equal("menuToGame", Application.loadedLevelName);
+		Assert.Null(GameObject.FindWithTag("music"));
+		Run("wait 0.1");
+		Assert.Equal("GTATANK", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void Game_start_applies_the_purchases_and_shows_the_texts() {
+		Save("buyedapache", 1);
+		Save("buyedspeed", 2);
+		Save("buyedhp", 1);
+		Save("buyedlaser", 4);
+		Save("buyedbullet", 3);
+		ToGame();
+		Assert.Equal((10, 4), (Player.translateSpeed, Player.fireCishuLimit));
+		Assert.True(Find("nativeApacheModel").active);
+		Assert.False(Find("nativeHelicopterModel").active);
+		var shown = Run("show");
+		foreach (var text in new[] { "hpDisplay: hp:150", "scoreDisplay: score:0", "laserDisplay: laser:12", "enemyLeftDisplay: 3 enemies left" })
+			Assert.Contains(text + "\n", shown);
+	}
+
+	[Fact]
+	public void Enemies_roam_aim_their_turrets_and_fire_two_shot_bursts_that_take_3_hp() {
+		ToGame();
+		Assert.Equal(6, GameObject.scene.Count(g => g.name == "enemyBullet(Clone)"));
+		var hulls = GameObject.scene.Where(g => g.tag == "enemy").Select(g => g.transform).ToArray();
+		var starts = hulls.Select(h => h.position).ToArray();
+		Run("wait 4");
+		var aim = Quaternion.LookRotation(Find("playerTankDown").transform.position - hulls[0].position).eulerAngles.y;
+		var turret = Find("enemyTankUp1").transform;
+		Assert.InRange((turret.eulerAngles.y - aim + 540) % 360 - 180, -1, 1);
+		Assert.InRange(turret.up.y, 0.9999f, 1.0001f);
+		Assert.InRange(Player.playerTankHp, 82, 97);
+		Assert.Equal(1, Player.playerTankHp % 3);
+		Assert.Contains(hulls, h => (h.position - starts[Array.IndexOf(hulls, h)]).sqrMagnitude > 0);
+	}
+
+	[Fact]
+	public void An_enemy_hit_that_takes_hp_below_1_loses_back_to_the_level_screen() {
+		ToGame();
+		Player.playerTankHp = 2;
+		Run("wait 3");
+		Assert.Contains("levelScreenTitle: you lose!\n", Run("show"));
+	}
+}
