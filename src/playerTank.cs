@@ -369,6 +369,31 @@ public class playerTank : MonoBehaviour {
 		}else if(PlayerPrefs.GetInt("buyedbullet")==4){
 			fireCishuLimit = 5;
 		}
+	}	
+	/// <summary>
+	/// Steers by touch, then fires the requested burst: one bullet each fireRate, fireCishuLimit of them. A laser
+	/// that has finished takes one charge.
+	/// </summary>
+	public void Update () {
+		touchControll();
+		if (fireBullet&&!(Time.time<=fireTime+fireRate)) {
+			fireTime = Time.time;
+			fireCishu++;
+			firePovit.animation.Stop();
+			firePovit.animation.Play();
+			firePovit2.animation.Stop();
+			firePovit2.animation.Play();
+			AudioSource.PlayClipAtPoint(soundFire,transform.position,1);
+			Instantiate(bullet,tankUp.transform.position+tankUp.transform.TransformDirection(new Vector3(0,0,3)),tankUp.transform.rotation);
+			if (fireCishu>=fireCishuLimit) {
+				fireCishu = 0;
+				fireBullet = false;
+			}
+		}
+		if (fireLaser) {
+			fireLaser = false;
+			PlayerPrefs.SetInt("laser",PlayerPrefs.GetInt("laser")-1);
+		}
 	}
 	
 	/// <summary>

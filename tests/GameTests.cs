@@ -24,6 +24,15 @@ public class GameTests {
 	static void Save(string key, int value) => PlayerPrefs.SetInt(key, value);
 	static playerTank Player => Find("playerTankDown").GetComponent<playerTank>();
 
+	/// <summary>Puts the thing in the line of fire, ahead of the player's gun.</summary>
+	static GameObject Ahead(string name, float distance = 20) {
+		var target = Find(name);
+		target.transform.position = new Vector3(0, 5.5f, distance);
+		return target;
+	}
+
+	static int Shots => GameObject.scene.Count(g => g.name == "bullet(Clone)");
+
 	static void ToStore() {
 		Program.Boot();
 		Run("click buttonStartScreenPlay", "wait 0.1");
@@ -163,5 +172,144 @@ public class GameTests {
 		Player.playerTankHp = 2;
 		Run("wait 3");
 		Assert.Contains("levelScreenTitle: you lose!\n", Run("show"));
+	}
+
+	[Fact]
+	public void Dragging_flies_tilts_and_turns_the_view_with_the_shadow_and_gun_following() {
+		ToGame();
+		var body = Find("playerTankDown").transform;
+		Run("touch leftScreen Began", "touch leftScreen Moved 0 100 1");
+		Assert.InRange(body.position.z, 5.5f, 6.5f);
+		Assert.InRange(Find("apacheModel").transform.localEulerAngles.x, 5, 20);
+		Assert.Equal((body.position.x, body.position.z), (Find("shadow").transform.position.x, Find("shadow").transform.position.z));
+		Run("touch rightScreen Began", "touch rightScreen Moved 100 0 1");
+		Assert.InRange(Find("tankUp").transform.eulerAngles.y, 20, 30);
+		var gun = Find("gun").transform;
+		Assert.InRange((gun.forward - (Find("fireTarget").transform.position - gun.position).normalized).magnitude, 0, 0.01f);
+	}
+
+	[Fact]
+	public void Climbing_speeds_up_after_half_a_second_and_stops_at_the_ceiling_and_descending_at_the_floor() {
+		ToGame();
+		var body = Find("playerTankDown").transform;
+		Run("touch buttonClimb Began", "touch buttonClimb Stationary 0 0 1");
+		Assert.InRange(body.position.y, 16, 18);
+		Run("touch buttonClimb Stationary 0 0 3");
+		Assert.Equal(56.04788f, body.position.y);
+		Run("touch buttonClimb Ended", "touch buttonDescend Began", "touch buttonDescend Stationary 0 0 5");
+		Assert.Equal(0.36f, body.position.y);
+	}
+
+	[Fact]
+	public void A_tap_on_the_right_screen_fires_the_upgraded_burst_and_destroys_an_enemy_ahead() {
+		Save("buyedbullet", 2);
+		ToGame();
+		Run("touch rightScreen Ended", "wait 0.3");
+		Assert.Equal(3, Shots);
+		Ahead("enemyTank1", 40);
+		Run("wait 1");
+		Assert.Null(Find("enemyTank1"));
+		Assert.Null(Find("enemyTankUp1"));
+		Assert.Equal(1, Saved("totalCoins"));
+		var shown = Run("show");
+		Assert.Contains("scoreDisplay: score:1\n", shown);
+		Assert.Contains("enemyLeftDisplay: 2 enemies left\n", shown);
+	}
+
+	[Fact]
+	public void One_hit_leaves_an_enemy_and_a_second_destroys_it() {
+		ToGame();
+		var enemy = Ahead("enemyTank1");
+		Run("touch rightScreen Ended", "wait 0.5");
+		Assert.Equal(1, enemy.GetComponent<enemyTank>().enemyTankHp);
+		Assert.NotNull(Find("enemyTank1"));
+		Assert.Equal((0, 0), (Saved("totalCoins"), scoreDisplayScript.score));
+		Ahead("enemyTank1");
+		Run("touch rightScreen Ended", "wait 0.5");
+		Assert.Null(Find("enemyTank1"));
+		Assert.Equal((1, 1), (Saved("totalCoins"), scoreDisplayScript.score));
+	}
+
+	[Fact]
+	public void An_untagged_thing_stops_a_bullet() {
+		ToGame();
+		var enemy = Ahead("enemyTank1");
+		new GameObject("wall").AddComponent<Collider>().transform.position = new Vector3(0, 5.5f, 10);
+		Run("touch rightScreen Ended", "wait 0.5");
+		Assert.Equal(0, Shots);
+		Assert.Equal(2, enemy.GetComponent<enemyTank>().enemyTankHp);
+	}
+
+	[Fact]
+	public void A_hit_pickup_gives_10_hp_and_shows_the_floating_text() {
+		ToGame();
+		Ahead("car");
+		Run("touch rightScreen Ended", "wait 0.35");
+		Assert.Null(Find("car"));
+		Assert.Null(Find("carBody"));
+		Assert.Equal(110, Player.playerTankHp);
+		Assert.Contains("hpPlus: +10 hp\n", Run("show"));
+		Assert.DoesNotContain("hpPlus", Run("wait 1", "show"));
+	}
+
+	[Fact]
+	public void The_laser_sweeps_for_half_a_second_and_takes_a_charge_while_any_are_left() {
+		ToGame();
+		Run("touch buttonLaser Began");
+		Assert.True(Find("laserLine1").active && Find("laserLine2").active);
+		Run("wait 0.6");
+		Assert.False(Find("laserLine1").active);
+		Assert.Equal((340f, 20f), (Find("laserCenter1").transform.localEulerAngles.y, Find("laserCenter2").transform.localEulerAngles.y));
+		Assert.Contains("laserDisplay: laser:2\n", Run("show"));
+		Save("laser", 0);
+		Run("touch buttonLaser Began");
+		Assert.False(Find("laserLine1").active);
+		Run("wait 0.6");
+		Assert.Equal(0, Saved("laser"));
+	}
+
+	[Fact]
+	public void Rush_dashes_forward_with_steering_blocked_and_the_button_back_after_5_s() {
+		ToGame();
+		var body = Find("playerTankDown").transform;
+		Run("touch buttonRush Began", "touch leftScreen Moved 100 0 1");
+		Assert.False(Find("buttonRush").active);
+		Assert.InRange(body.position.z, 40, 42);
+		Assert.Equal(0, body.position.x);
+		Run("wait 0.3");
+		Assert.InRange(body.position.z, 47, 49);
+		Assert.True(Find("leftScreen").active);
+		Run("wait 3.6");
+		Assert.False(Find("buttonRush").active);
+		Run("wait 0.2");
+		Assert.True(Find("buttonRush").active);
+	}
+
+	[Fact]
+	public void Destroying_the_last_enemy_wins_unlocks_the_next_level_and_shows_the_new_record() {
+		Save("buyedbullet", 1);
+		ToGame();
+		Run("key space");
+		Ahead("enemyTank1");
+		Run("touch rightScreen Ended", "wait 1.5");
+		var shown = Run("show");
+		foreach (var text in new[] { "scene: levelScreen", "levelScreenTitle: you win!", "levelNumDisplay: 2", "bestScoreDisplay: best score:3", "newRecordDisplay: new record" })
+			Assert.Contains(text + "\n", shown);
+		Assert.Equal((2, 1), (Saved("biggestLevel"), Saved("totalCoins")));
+	}
+
+	[Fact]
+	public void Winning_a_lower_level_unlocks_nothing_and_a_score_short_of_the_best_shows_no_record() {
+		Save("biggestLevel", 2);
+		Save("bestscore", 5);
+		Save("buyedbullet", 1);
+		Program.Boot();
+		Run("click buttonLevelLeft", "click buttonStartScreenPlay", "wait 0.1", "click buttonPlay", "wait 0.2", "key space");
+		Ahead("enemyTank1");
+		Run("touch rightScreen Ended", "wait 1.5");
+		var shown = Run("show");
+		Assert.Contains("levelScreenTitle: you win!\n", shown);
+		Assert.DoesNotContain("newRecordDisplay", shown);
+		Assert.Equal((2, 5), (Saved("biggestLevel"), Saved("bestscore")));
 	}
 }
