@@ -75,8 +75,7 @@ public class enemyTank : MonoBehaviour
 		}
 		if(tankState==3)
 		{
-			// The turn speed is re-rolled every frame, but tankTurn rotates by deltaTime only and
-			// never reads it.
+			// The turn speed, 25 to 45 degrees a second either way, is re-rolled every frame.
 			int da2 = Random.Range(1,3);
 			if(da2==1)
 			{
@@ -219,7 +218,7 @@ public class enemyTank : MonoBehaviour
 		}
 		else
 		{
-    		transform.Rotate(0, Time.deltaTime,0);
+    		transform.Rotate(0, rotateSpeed*Time.deltaTime,0);
 			 transform.Translate(3* transform.forward * Time.deltaTime,Space.World);
 		}
 		

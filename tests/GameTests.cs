@@ -164,6 +164,11 @@ public class GameTests {
 		Assert.InRange(Player.playerTankHp, 82, 97);
 		Assert.Equal(1, Player.playerTankHp % 3);
 		Assert.Contains(hulls, h => (h.position - starts[Array.IndexOf(hulls, h)]).sqrMagnitude > 0);
+		var turning = hulls[0].GetComponent<enemyTank>();
+		(turning.tankState, turning.canChangeState, turning.startChangeTime, turning.rateTime) = (3, false, Time.time, 10);
+		var yaw = hulls[0].eulerAngles.y;
+		Run("wait 0.01");
+		Assert.InRange(Math.Abs((hulls[0].eulerAngles.y - yaw + 540) % 360 - 180), 25 / 30f, 45 / 30f);
 	}
 
 	[Fact]
