@@ -40,7 +40,7 @@ public class bullet : MonoBehaviour
 			Instantiate(beHit, new Vector3(other.transform.position.x ,other.transform.position.y+0.38f ,other.transform.position.z),other.transform.rotation);
 			// The check uses hp before this hit, so with the starting hp of 2 the second hit
 			// kills.
-			if ((other.GetComponent(typeof(enemyTank)) as enemyTank).enemyTankHp <= 1)
+			if (other.GetComponent<enemyTank>().enemyTankHp <= 1)
 			{
 				PlayerPrefs.SetInt("totalCoins",PlayerPrefs.GetInt("totalCoins")+1 );
 				
@@ -59,7 +59,7 @@ public class bullet : MonoBehaviour
 			}
 			else
 			{
-				(other.GetComponent(typeof(enemyTank)) as enemyTank).enemyTankHp = ((-1) + (other.GetComponent(typeof(enemyTank)) as enemyTank).enemyTankHp);
+				other.GetComponent<enemyTank>().enemyTankHp = ((-1) + other.GetComponent<enemyTank>().enemyTankHp);
 			}
 		}
 		// Any untagged collider stops the shot, such as terrain or walls.
@@ -78,7 +78,7 @@ public class bullet : MonoBehaviour
 			}	
 			// Static flag read by hpPlus on its next Update.
 			hpPlus.renderMe = true;
-			(playerTankDown.GetComponent(typeof(playerTank)) as playerTank).playerTankHp = ((10) + (playerTankDown.GetComponent(typeof(playerTank)) as playerTank).playerTankHp);
+			playerTankDown.GetComponent<playerTank>().playerTankHp = ((10) + playerTankDown.GetComponent<playerTank>().playerTankHp);
 			Instantiate(beDestroy, new Vector3(other.transform.position.x ,other.transform.position.y+0.38f ,other.transform.position.z),other.transform.rotation);
 			Destroy(other.gameObject);
 			Destroy(gameObject);

@@ -42,8 +42,8 @@ public class UILevelScreen : MonoBehaviour {
 			PlayerPrefs.SetInt("biggestLevel",1);
 		}
 		levelNum = PlayerPrefs.GetInt("biggestLevel");
-		(levelNumDisplay.GetComponent(typeof(exSpriteFont)) as exSpriteFont).text = levelNum.ToString();
-		(bestScoreDisplay.GetComponent(typeof(exSpriteFont)) as exSpriteFont).text = "best score:"+PlayerPrefs.GetInt("bestscore");
+		levelNumDisplay.GetComponent<exSpriteFont>().text = levelNum.ToString();
+		bestScoreDisplay.GetComponent<exSpriteFont>().text = "best score:"+PlayerPrefs.GetInt("bestscore");
 		
 	}
 	
@@ -75,7 +75,7 @@ public class UILevelScreen : MonoBehaviour {
 					levelNum = 1;	
 				}else{
 					levelNum--;
-					(levelNumDisplay.GetComponent(typeof(exSpriteFont)) as exSpriteFont).text = levelNum.ToString();
+					levelNumDisplay.GetComponent<exSpriteFont>().text = levelNum.ToString();
 				}
 			}
 			if (buttonhit.collider == buttonLevelRight.collider) {
@@ -83,7 +83,7 @@ public class UILevelScreen : MonoBehaviour {
 				// Levels past the highest unlocked one cannot be picked.
 				if (levelNum+1<=PlayerPrefs.GetInt("biggestLevel")) {
 					levelNum++;
-					(levelNumDisplay.GetComponent(typeof(exSpriteFont)) as exSpriteFont).text = levelNum.ToString();
+					levelNumDisplay.GetComponent<exSpriteFont>().text = levelNum.ToString();
 				}
 				print("+1");
 			}

@@ -26,13 +26,13 @@ public class enemyBullet : MonoBehaviour
 		{
 			print("hit player");
 			Instantiate(beHit, new Vector3(other.transform.position.x ,other.transform.position.y+0.38f ,other.transform.position.z),other.transform.rotation);
-			if((other.GetComponent(typeof(playerTank)) as playerTank).playerTankHp < 1)
+			if(other.GetComponent<playerTank>().playerTankHp < 1)
 			{
 				Instantiate(beDestroy,new Vector3(other.transform.position.x ,other.transform.position.y+0.38f ,other.transform.position.z), other.transform.rotation);
 			}
 			else
 			{
-				(other.GetComponent(typeof(playerTank)) as playerTank).playerTankHp = ((-3) + (other.GetComponent(typeof(playerTank)) as playerTank).playerTankHp);
+				other.GetComponent<playerTank>().playerTankHp = ((-3) + other.GetComponent<playerTank>().playerTankHp);
 			}
 			// The bullet is removed on any player hit, whether or not damage was applied.
 			Destroy(gameObject);

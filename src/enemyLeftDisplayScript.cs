@@ -22,7 +22,7 @@ public class enemyLeftDisplayScript : MonoBehaviour
 	
 	public virtual void checkEnemyNum()
 	{
-		(GetComponent(typeof(exSpriteFont)) as exSpriteFont).text = ((this.UI.allEnemy-scoreDisplayScript.score) + " enemies left");
+		GetComponent<exSpriteFont>().text = ((this.UI.allEnemy-scoreDisplayScript.score) + " enemies left");
 	
 		if(scoreDisplayScript.score>=this.UI.allEnemy)
 		{

@@ -7,7 +7,7 @@ public class hpDisplayScript : MonoBehaviour
 	
 	public virtual void Start()
 	{
-		(GetComponent(typeof(exSpriteFont)) as exSpriteFont).text = "hp:100";
+		GetComponent<exSpriteFont>().text = "hp:100";
 		// Checks every 0.2 seconds. Reaching hp below 1 marks the result as lost and leaves the
 		// level.
 		InvokeRepeating("getPlayerHp",0,0.2f);
@@ -20,9 +20,9 @@ public class hpDisplayScript : MonoBehaviour
 	
 	public virtual void getPlayerHp() 
 	{
-		(GetComponent(typeof(exSpriteFont)) as exSpriteFont).text = ("hp:" + (Tank.GetComponent(typeof(playerTank)) as playerTank).playerTankHp.ToString());
+		GetComponent<exSpriteFont>().text = ("hp:" + Tank.GetComponent<playerTank>().playerTankHp.ToString());
 	
-		if((Tank.GetComponent(typeof(playerTank)) as playerTank).playerTankHp < 1)
+		if(Tank.GetComponent<playerTank>().playerTankHp < 1)
 		{
 			// Status 2 is the failure result. The enemies-left display sets 1 on success.
 			levelScreenTitleScript.titleStatus=2;

@@ -22,7 +22,7 @@ public class hpPlus : MonoBehaviour
 			 // Resets to the start point, so repeated pickups restart the rise.
 			 gameObject.transform.localPosition=new Vector3(-0.9702432f, -0.1233893f, 2.455901f);
 	
-			(GetComponent(typeof(exSpriteFont)) as exSpriteFont).enabled=true;
+			GetComponent<exSpriteFont>().enabled=true;
 			Invoke("setFontOff",1);
 		}
 		if(aniStart==true)
@@ -37,7 +37,7 @@ public class hpPlus : MonoBehaviour
 	
 	public virtual void setFontOff()
 	{	
-		(GetComponent(typeof(exSpriteFont)) as exSpriteFont).enabled=false;
+		GetComponent<exSpriteFont>().enabled=false;
 		aniStart=false;
 	}
 

@@ -8,7 +8,7 @@ public class laserDisplayScript : MonoBehaviour
 	public virtual void Start()
 	{
 		
-		(GetComponent(typeof(exSpriteFont)) as exSpriteFont).text = ("laser:" + PlayerPrefs.GetInt("laser").ToString());
+		GetComponent<exSpriteFont>().text = ("laser:" + PlayerPrefs.GetInt("laser").ToString());
 	}
 	public virtual void Update()
 	{
@@ -16,7 +16,7 @@ public class laserDisplayScript : MonoBehaviour
 		// changes. oldLaser starts at 0, so a stored 0 needs no rewrite.
 		if(PlayerPrefs.GetInt("laser") != oldLaser)
 		{
-			(GetComponent(typeof(exSpriteFont)) as exSpriteFont).text = ("laser:" + PlayerPrefs.GetInt("laser").ToString());
+			GetComponent<exSpriteFont>().text = ("laser:" + PlayerPrefs.GetInt("laser").ToString());
 			oldLaser=PlayerPrefs.GetInt("laser");
 		}
 	}

@@ -11,13 +11,13 @@ public class levelScreenTitleScript : MonoBehaviour {
 	// Use this for initialization
 	public void Start () {
 		if (titleStatus==0) {
-			(GetComponent(typeof(exSpriteFont)) as exSpriteFont).text = "select level";
+			GetComponent<exSpriteFont>().text = "select level";
 		}
 		if (titleStatus==1) {
-			(GetComponent(typeof(exSpriteFont)) as exSpriteFont).text = "you win!";
+			GetComponent<exSpriteFont>().text = "you win!";
 		}
 		if (titleStatus==2) {
-			(GetComponent(typeof(exSpriteFont)) as exSpriteFont).text = "you lose!";
+			GetComponent<exSpriteFont>().text = "you lose!";
 		}
 	}
 	

@@ -13,7 +13,7 @@ public class scoreDisplayScript : MonoBehaviour {
 	// Use this for initialization
 	public void Start () {
 		score = 0;
-		(GetComponent(typeof(exSpriteFont)) as exSpriteFont).text = "score:"+score.ToString();
+		GetComponent<exSpriteFont>().text = "score:"+score.ToString();
 		// Refreshes the text twice a second instead of every frame, only when the score rose.
 		InvokeRepeating("checkScore",0,0.5f);
 	}
@@ -37,7 +37,7 @@ public class scoreDisplayScript : MonoBehaviour {
 	
 	public void checkScore () {
 		if (score>oldScore) {
-			(GetComponent(typeof(exSpriteFont)) as exSpriteFont).text = "score:"+score.ToString();
+			GetComponent<exSpriteFont>().text = "score:"+score.ToString();
 			oldScore = score;
 		}
 	}

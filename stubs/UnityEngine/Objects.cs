@@ -99,7 +99,6 @@ namespace UnityEngine {
 		public string tag => gameObject.tag;
 		public Collider collider => gameObject.collider;
 		public Animation animation => gameObject.animation;
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 
 		internal Component Copy(GameObject owner) {
