@@ -59,7 +59,7 @@ public class bullet : MonoBehaviour
 			}
 			else
 			{
-				other.GetComponent<enemyTank>().enemyTankHp = ((-1) + other.GetComponent<enemyTank>().enemyTankHp);
+				other.GetComponent<enemyTank>().enemyTankHp -= 1;
 			}
 		}
 		// Any untagged collider stops the shot, such as terrain or walls.
@@ -78,7 +78,7 @@ public class bullet : MonoBehaviour
 			}	
 			// Static flag read by hpPlus on its next Update.
 			hpPlus.renderMe = true;
-			playerTankDown.GetComponent<playerTank>().playerTankHp = ((10) + playerTankDown.GetComponent<playerTank>().playerTankHp);
+			playerTankDown.GetComponent<playerTank>().playerTankHp += 10;
 			Instantiate(beDestroy, new Vector3(other.transform.position.x ,other.transform.position.y+0.38f ,other.transform.position.z),other.transform.rotation);
 			Destroy(other.gameObject);
 			Destroy(gameObject);

@@ -32,7 +32,7 @@ public class enemyBullet : MonoBehaviour
 			}
 			else
 			{
-				other.GetComponent<playerTank>().playerTankHp = ((-3) + other.GetComponent<playerTank>().playerTankHp);
+				other.GetComponent<playerTank>().playerTankHp -= 3;
 			}
 			// The bullet is removed on any player hit, whether or not damage was applied.
 			Destroy(gameObject);
