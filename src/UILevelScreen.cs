@@ -30,8 +30,7 @@ public class UILevelScreen : MonoBehaviour {
 	// Use this for initialization
 	public void Start () {
 		
-		bool a = true;
-		if (newRecordOn==a) {
+		if (newRecordOn) {
 			newRecordDisplay.active = true;
 		}else{
 			newRecordDisplay.active = false;

@@ -81,7 +81,7 @@ public class playerTank : MonoBehaviour {
 				newTouchMovePos = Input.touches[i].position;
 				// A zero old position marks "no drag yet": the first frame of a touch anchors here
 				// and yields no movement.
-				if (oldTouchMovePos==new Vector2(0,0)) {
+				if (oldTouchMovePos==Vector2.zero) {
 					oldTouchMovePos = newTouchMovePos;
 					touchMoveVector = Vector2.zero;
 				}
@@ -205,7 +205,7 @@ public class playerTank : MonoBehaviour {
 			//===============TOUCH ROTATE=================
 			if (hit.collider == rightScreen.collider) {
 				newTouchRotatePos = Input.touches[i].position;
-				if (oldTouchRotatePos==new Vector2(0,0)) {
+				if (oldTouchRotatePos==Vector2.zero) {
 					oldTouchRotatePos = newTouchRotatePos;
 					touchRotateVector = Vector2.zero;
 				}
@@ -304,8 +304,6 @@ public class playerTank : MonoBehaviour {
 	/// from the inspector.
 	/// </summary>
 	public void Start () {
-		float level1 = 6.5f;
-		float level2 = 10.5f;
 		if (PlayerPrefs.GetInt("buyedapache")==1) {
 			nativeApacheModel.gameObject.SetActiveRecursively(true);
 			nativeHelicopterModel.gameObject.SetActiveRecursively(false);
@@ -318,18 +316,16 @@ public class playerTank : MonoBehaviour {
 		fireRate = 0.1f;
 		fireCishu = 0;
 		// Starts one fire interval back so the first shot is not delayed.
-		fireTime = 0-fireRate;
+		fireTime = -fireRate;
 		climbSpeed = 6;
 		descendSpeed = 6;
 		//CHANGE PLAYER PROPERTY
 		if (PlayerPrefs.GetInt("buyedspeed")==0) {
-			// 6.5 truncates to 6 and 10.5 to 10 through the int cast.
-			translateSpeed = (int)level1;
-			
+			translateSpeed = 6;
 		}else if(PlayerPrefs.GetInt("buyedspeed")==1){
 			translateSpeed = 9;
 		}else if(PlayerPrefs.GetInt("buyedspeed")==2){
-			translateSpeed = (int)level2;
+			translateSpeed = 10;
 		}else if(PlayerPrefs.GetInt("buyedspeed")==3){
 			translateSpeed = 12;
 		}else if(PlayerPrefs.GetInt("buyedspeed")==4){
@@ -430,7 +426,7 @@ public class playerTank : MonoBehaviour {
 			if (((apacheModel.transform.localEulerAngles.x>-20)&&(apacheModel.transform.localEulerAngles.x<20))||((apacheModel.transform.localEulerAngles.x>340)&&(apacheModel.transform.localEulerAngles.x<380))) {
 				apacheModel.transform.Rotate(Vector3.right*50*Time.deltaTime);
 			}
-			i+=Time.deltaTime*1;
+			i+=Time.deltaTime;
 			transform.Translate(40*tankUp.transform.forward*Time.deltaTime,Space.World);
 			yield return null;
 		}
