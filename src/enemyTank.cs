@@ -43,12 +43,12 @@ public class enemyTank : MonoBehaviour
     	// turns about the vertical axis.
     	playerTankDir=this.playerTank.transform.position-transform.position;
     	enemyTankUp.transform.forward=playerTankDir;//让炮筒正对playerTank
-	    Vector3 _angles=enemyTankUp.transform.eulerAngles;
-	    _angles.x=0;
-	    enemyTankUp.transform.eulerAngles=_angles;
-	    _angles=enemyTankUp.transform.eulerAngles;
-	    _angles.z=0;
-	    enemyTankUp.transform.eulerAngles=_angles;
+	    Vector3 angles=enemyTankUp.transform.eulerAngles;
+	    angles.x=0;
+	    enemyTankUp.transform.eulerAngles=angles;
+	    angles=enemyTankUp.transform.eulerAngles;
+	    angles.z=0;
+	    enemyTankUp.transform.eulerAngles=angles;
 		
     	if(canChangeState==true)
     	{
@@ -76,12 +76,12 @@ public class enemyTank : MonoBehaviour
 		if(tankState==3)
 		{
 			// The turn speed, 25 to 45 degrees a second either way, is re-rolled every frame.
-			int da2 = Random.Range(1,3);
-			if(da2==1)
+			int turnDirection = Random.Range(1,3);
+			if(turnDirection==1)
 			{
 				rotateSpeed= Random.Range(-45.0f,-25.0f);
 			}
-			if(da2==2)
+			if(turnDirection==2)
 			{
 				rotateSpeed= Random.Range(45.0f,25.0f);
 			}
@@ -155,9 +155,9 @@ public class enemyTank : MonoBehaviour
 			// The climb is capped at this height. Sinking has no floor.
 			if (transform.position.y > 40.04788f)
 			{
-				Vector3 _localPos=transform.position;
-			 	_localPos.y=40.04788f;
-			 	transform.position=_localPos;
+				Vector3 position=transform.position;
+			 	position.y=40.04788f;
+			 	transform.position=position;
 			}
 			
 		}

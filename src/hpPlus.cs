@@ -27,10 +27,10 @@ public class hpPlus : MonoBehaviour
 		}
 		if(aniStart==true)
 		{
-			Vector3 _localPos=gameObject.transform.localPosition;
+			Vector3 localPos=gameObject.transform.localPosition;
 			// Drifts upward at 0.2 units per second until hidden after 1 second.
-			_localPos.y=(gameObject.transform.localPosition.y+0.2f*Time.deltaTime);
-			gameObject.transform.localPosition=_localPos;
+			localPos.y=(gameObject.transform.localPosition.y+0.2f*Time.deltaTime);
+			gameObject.transform.localPosition=localPos;
 		}
 	}
 	

@@ -401,14 +401,14 @@ public class playerTank : MonoBehaviour {
 		float rate = 1/time;
 		while (i < 1) {
 			i +=Time.deltaTime * rate;
-			Vector3 x = thisTransform1.localEulerAngles;
-			x.y = Mathf.Lerp(20,-20,i);
-			thisTransform1.localEulerAngles = x;
+			Vector3 angles1 = thisTransform1.localEulerAngles;
+			angles1.y = Mathf.Lerp(20,-20,i);
+			thisTransform1.localEulerAngles = angles1;
 			
 			
-			Vector3 y = thisTransform2.localEulerAngles;
-			y.y = Mathf.Lerp(-20,20,i);
-			thisTransform2.localEulerAngles = y;
+			Vector3 angles2 = thisTransform2.localEulerAngles;
+			angles2.y = Mathf.Lerp(-20,20,i);
+			thisTransform2.localEulerAngles = angles2;
 			
 			yield return null;
 		}
