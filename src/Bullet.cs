@@ -84,7 +84,4 @@ public class bullet : MonoBehaviour
 			Destroy(gameObject);
 		}
 	}
-	
-	public virtual void Main()
-	{}
 }

@@ -352,6 +352,4 @@ public class UIStoreScreen : MonoBehaviour {
 			}
 		}
 	}
-	public virtual void Main () {
-	}
 }

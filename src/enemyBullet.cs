@@ -42,7 +42,4 @@ public class enemyBullet : MonoBehaviour
 			Destroy(gameObject);
 		}
 	}
-	
-	public virtual void Main()
-	{}
 }

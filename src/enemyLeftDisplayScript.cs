@@ -36,7 +36,4 @@ public class enemyLeftDisplayScript : MonoBehaviour
 			Application.LoadLevel("gameToMenu");
 		}
 	}
-	
-	public virtual void Main()
-	{}
 }

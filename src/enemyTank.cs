@@ -244,7 +244,4 @@ public class enemyTank : MonoBehaviour
     	//坦克炮台与位置同步
     	enemyTankUp.transform.position=transform.position+new Vector3(0, 0.75f, 0);
     }
-
-	public virtual void Main()
-	{}
 }

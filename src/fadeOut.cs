@@ -24,7 +24,4 @@ public class fadeOut : MonoBehaviour
 	{
 		animation.Play();
 	}
-	
-	public virtual void Main()
-	{}
 }

@@ -14,6 +14,4 @@ public class fireRotation : MonoBehaviour
 			// Points the forward axis straight at the target every frame, including pitch.
 			transform.forward=fireTarget.transform.position-transform.position;
 	}
-	public virtual void Main()
-	{}
 }

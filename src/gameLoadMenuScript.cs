@@ -14,6 +14,4 @@ public class gameLoadMenuScript : MonoBehaviour
 	// Update is called once per frame
 	public virtual void Update() {
 	}
-	public virtual void Main()
-	{}
 }

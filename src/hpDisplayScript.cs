@@ -29,7 +29,4 @@ public class hpDisplayScript : MonoBehaviour
 			Application.LoadLevel("gameToMenu");
 		}
 	}
-
-	public virtual void Main()
-	{}
 }

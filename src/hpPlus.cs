@@ -40,7 +40,4 @@ public class hpPlus : MonoBehaviour
 		GetComponent<exSpriteFont>().enabled=false;
 		aniStart=false;
 	}
-
-	public virtual void Main()
-	{}
 }

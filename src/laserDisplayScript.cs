@@ -20,7 +20,4 @@ public class laserDisplayScript : MonoBehaviour
 			oldLaser=PlayerPrefs.GetInt("laser");
 		}
 	}
-
-	public virtual void Main()
-	{}
 }

@@ -7,6 +7,4 @@ public class menuLoadGameScript : MonoBehaviour {
 	}
 	public virtual void Update () {
 	}
-	public virtual void Main () {
-	}
 }

@@ -8,6 +8,4 @@ public class rotateApache : MonoBehaviour {
 		// Turns at 30 degrees per second, independent of frame rate.
 		transform.Rotate(Vector3.up,30 * Time.deltaTime,Space.World);
 	}
-	public virtual void Main () {
-	}
 }

@@ -12,6 +12,4 @@ public class totalCoinsDisplay : MonoBehaviour {
 	public virtual void checkCoins () {
 		GetComponent<exSpriteFont>().text = "total coins : " + PlayerPrefs.GetInt("totalCoins");
 	}
-	public virtual void Main () {
-	}
 }
